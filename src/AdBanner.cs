@@ -6,8 +6,10 @@ using GoogleMobileAds.Api;
 /// Holds the Google Mobile Ads banner, interstitial and reward video objects, with Unity Ads shown
 /// whenever no interstitial is loaded.
 /// </summary>
-public class GoogleMobileAdsDemoScript : MonoBehaviour
+public class AdBanner : MonoBehaviour
 {
+	public	static	AdBanner	current;
+
     public  bool                is_BannerAdded;
 
     public  string              Banner_ID;
@@ -19,6 +21,13 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     private RewardBasedVideoAd  rewardBasedVideo;
 
 	public	string	UnityAdId;
+
+	void    Awake()
+	{
+		// Instantiated once, on the first home visit; kept so that every scene reaches it.
+		current	=	this;
+		DontDestroyOnLoad( gameObject );
+	}
 
 	void    Start()
 	{
@@ -50,17 +59,24 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         bannerView.OnAdOpening      +=  HandleAdOpened;
         bannerView.OnAdClosed       +=  HandleAdClosed;
         bannerView.OnAdLeavingApplication   +=  HandleAdLeftApplication;
+
+        bannerView.LoadAd( createAdRequest() );
     }
 
 	public  void    ShowBanner()
 	{
+		if( bannerView == null )
+			RequestBanner();
+
+		bannerView.Show();
 	}
 
-    void    HideBanner()
+    public  void    HideBanner()
     {
+        bannerView.Hide();
     }
 
-    public void RequestInterstitial()
+    public void CreateInterstitial()
     {
         // Each call creates a new InterstitialAd and replaces the previous reference.
         interstitial = new InterstitialAd( Interstitial_ID );
@@ -71,12 +87,16 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         interstitial.OnAdOpening            +=  HandleInterstitialOpened;
         interstitial.OnAdClosed             +=  HandleInterstitialClosed;
         interstitial.OnAdLeavingApplication +=  HandleInterstitialLeftApplication;
+
+        interstitial.LoadAd( createAdRequest() );
     }
 
 
     public void RequestRewardBasedVideo()
     {
-        string  adUnitId    =   "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
+        string  adUnitId    =   Video_Ad_ID;
+
+        rewardBasedVideo.LoadAd( createAdRequest() , adUnitId );
     }
 
     public  AdRequest   createAdRequest()
@@ -89,11 +109,13 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     }
 
 
-    public void ShowInterstitial()
+    public void ShowInterstital()
     {
         // When the Google interstitial is not loaded, a Unity Ads placement is shown in its place.
         if( interstitial.IsLoaded() )
-        { }
+        {
+            interstitial.Show();
+        }
         else
         {
 			UnityEngine.Advertisements.Advertisement.Show();
@@ -104,13 +126,15 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
 	public	void    ShowUnityAds()
 	{
-		
+		UnityEngine.Advertisements.Advertisement.Show();
 	}
 
     public void ShowRewardBasedVideo()
     {
         if( rewardBasedVideo.IsLoaded() )
-        { }
+        {
+            rewardBasedVideo.Show();
+        }
         else
         {
 			print( "Reward based video ad is not ready yet." );
