@@ -14,8 +14,9 @@ public class Toast : MonoBehaviour {
     public float ToastDuration = 2;
 
     private void Start() {
-        // Hidden from the start; it only reappears when enabled with StartToasting set.
-        Deactivate();
+        // Hidden from the start unless already toasting; it only reappears when enabled with StartToasting set.
+        if(!Toasting)
+            Deactivate();
     }
 
     private void Deactivate() {

@@ -306,9 +306,15 @@ public class JobTests
     [Fact]
     public void ToastShowsItsMessageFadesOutAndHides()
     {
-        var toast = Scenes.Make("Toast").AddComponent<Toast>();
-        toast.ToastImage = toast.gameObject.AddComponent<Image>();
-        toast.ToastText = toast.gameObject.AddComponent<Text>();
+        Toast Make(bool active)
+        {
+            var made = Scenes.Make("Toast", null, active).AddComponent<Toast>();
+            made.ToastImage = made.gameObject.AddComponent<Image>();
+            made.ToastText = made.gameObject.AddComponent<Text>();
+            return made;
+        }
+
+        var toast = Make(true);
         Frames(1);
         Assert.False(toast.gameObject.activeSelf);
 
@@ -324,6 +330,13 @@ public class JobTests
         Frames(3);
         Assert.False(toast.gameObject.activeSelf);
         Assert.False(toast.Toasting);
+
+        // A toast that waits hidden shows at its very first enable as well.
+        var first = Make(false);
+        first.StartToasting = true;
+        first.gameObject.SetActive(true);
+        Frames(2);
+        Assert.True(first.gameObject.activeSelf && first.Toasting);
     }
 
     static RectTransform Element(RectTransform parent)
