@@ -94,9 +94,7 @@ public class AdBanner : MonoBehaviour
 
     public void RequestRewardBasedVideo()
     {
-        string  adUnitId    =   Video_Ad_ID;
-
-        rewardBasedVideo.LoadAd( createAdRequest() , adUnitId );
+        rewardBasedVideo.LoadAd( createAdRequest() , Video_Ad_ID );
     }
 
     public  AdRequest   createAdRequest()
@@ -247,11 +245,8 @@ public class AdBanner : MonoBehaviour
 
 	public	void    HandleRewardBasedVideoRewarded( object sender , Reward args )
 	{
-		var type    =   args.Type;
-		var amount  =   args.Amount;
-
 		// The reward type and amount are only logged; nothing else is granted here.
-		print( "HandleRewardBasedVideoRewarded event received for " + amount.ToString() + " " + type );
+		print( "HandleRewardBasedVideoRewarded event received for " + args.Amount + " " + args.Type );
 	}
 
 	public	void    HandleRewardBasedVideoLeftApplication( object sender , EventArgs args )
